@@ -23,7 +23,7 @@ public class TitleSelection3DViewController : TitleSelectionMenuViewController
     {
         base.SetupTitleEntry(index, titleKey, entryPrefab);
 
-        if (entryPrefab is TitleSelection3DEntryData entry3d)
+        if (ViewData.titleEntries[index] is TitleSelection3DEntryData entry3d)
         {
             // The delegate method is implemented explicitly, so it is reached through the
             // interface-typed reference rather than on this.

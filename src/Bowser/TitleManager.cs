@@ -92,14 +92,15 @@ namespace Bowser
                 {
                     string titleKey = changedProp.Value.ToString();
 
-                    // The player list is only updated when the avatar exists, so a title change
-                    // for an avatar-less player leaves the list text unchanged.
+                    // The player list is updated whether or not the avatar exists, so the list and
+                    // the avatar, once ready, show the same title.
                     if (avatar != null)
                     {
                         bool isLocalPlayer = targetPlayer.ActorNumber == playerManager.LocalPlayerActorNumber;
                         SetTitleInAvatar(avatar, titleKey, isLocalPlayer);
-                        SetPlayerListSecondaryInfo(targetPlayer.ActorNumber, titleKey);
                     }
+
+                    SetPlayerListSecondaryInfo(targetPlayer.ActorNumber, titleKey);
                 }
             }
         }
