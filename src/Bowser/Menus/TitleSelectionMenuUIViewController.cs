@@ -40,7 +40,7 @@ namespace Bowser.Menus
             foreach (TitleSelectionEntryData e in pageData.titleEntries)
             {
                 // This cast throws if the prefab is not a TitleSelectionUIEntryData.
-                var entryUI = (TitleSelectionUIEntryData)e;
+                _ = (TitleSelectionUIEntryData)e;
             }
         }
 
